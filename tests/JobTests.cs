@@ -39,6 +39,7 @@ public class JobTests
         File.WriteAllText(folder + "/scripts/PipBoy3000.ini", "[Controls]\nEquipPipBoy=L\n");
         Assert.DoesNotContain("created", Run("K\n", folder));
         Assert.Contains("PIP-BOY 3000", Run("L\nJ\n", folder));
+        Directory.Delete(folder, true);
     }
 
     [Fact]
