@@ -99,14 +99,14 @@ public class Main : Script
         // every tick.
         if (MenuPool.IsAnyMenuOpen() == true && IsStartEndPlayed == false)
         {
-            SoundPlayer ui_pipboyplayer_highlight = new SoundPlayer(PipBoy3000.Resources.ui_pipboy_highlight);
-            ui_pipboyplayer_highlight.Play();
+            SoundPlayer ui_pipboy_highlight = new SoundPlayer(PipBoy3000.Resources.ui_pipboy_highlight);
+            ui_pipboy_highlight.Play();
             IsStartEndPlayed = true;
         }
         if (MenuPool.IsAnyMenuOpen() == false && IsStartEndPlayed == true)
         {
-            SoundPlayer ui_pipboy_key_up = new SoundPlayer(PipBoy3000.Resources.ui_vats_ready);
-            ui_pipboy_key_up.Play();
+            SoundPlayer ui_vats_ready = new SoundPlayer(PipBoy3000.Resources.ui_vats_ready);
+            ui_vats_ready.Play();
             IsStartEndPlayed = false;
         }
         // Closes the menu on the tick after the device is removed, so it cannot stay open without
